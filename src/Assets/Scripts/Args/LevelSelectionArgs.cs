@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class LevelSelectionArgs : SceneArgs
+{
+	public LevelSelectionArgs() : base()
+	{
+	}
+}

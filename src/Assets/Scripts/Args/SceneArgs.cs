@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SceneArgs
+{
+	public SceneArgs()
+	{
+	}
+}

@@ -1,0 +1,49 @@
+using UnityEngine;
+using Definitions;
+
+public class GuiCredits : MonoBehaviour {
+
+	private HomeController sceneController;
+
+	public MultiString mtxtBack;
+	public GameObject btnBack;
+
+	// Use this for initialization
+	void Start () 
+	{
+		sceneController = GameObject.Find("SceneController").GetComponent<HomeController>() as HomeController;
+		Show();
+		refreshGuiLabels();	
+	}
+	//	 Update is called once per frame
+	void Update () 
+	{
+		if ( Input.GetMouseButtonDown(0) )
+		{
+			RaycastHit hit;
+			Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
+			if (Physics.Raycast(ray.origin, ray.direction, out hit, float.PositiveInfinity)) {
+				if ((hit.collider.gameObject == btnBack) )
+				{
+					sceneController.BackFromCredits();
+				}
+			}
+		}
+	}
+	public void refreshGuiLabels()
+	{
+		btnBack.transform.FindChild("TxtContinuar").gameObject.GetComponent<TextMesh>().text = mtxtBack.GetText();
+		
+		if (UserPrefs.instance.langType == 0) {
+			gameObject.transform.Find("BG_SPA").gameObject.GetComponent<MeshRenderer>().enabled = false;
+			gameObject.transform.Find("BG_ENG").gameObject.GetComponent<MeshRenderer>().enabled = true;
+		} else {
+			gameObject.transform.Find("BG_SPA").gameObject.GetComponent<MeshRenderer>().enabled = true;
+			gameObject.transform.Find("BG_ENG").gameObject.GetComponent<MeshRenderer>().enabled = false;
+		}
+	}
+	public void Show()
+	{
+		btnBack.transform.FindChild("SelectSiguiente").gameObject.GetComponent<Sprite>().PlayRealTime(0, 20);
+	}
+}

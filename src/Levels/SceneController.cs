@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SceneController : MonoBehaviour
+{
+	
+	void Start ()
+    {
+	
+	}	
+}

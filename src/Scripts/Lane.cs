@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Lane {
+    public float x;
+    public float y;
+
+    public  Lane(float x,float y){
+        this.x=x;
+        this.y=y;
+    }
+}

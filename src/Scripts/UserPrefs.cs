@@ -1,0 +1,11 @@
+using UnityEngine;
+using System;
+
+namespace Definitions
+{
+	[System.Serializable]
+	public class InventoryObj
+	{
+		public InventoryObj(){}
+	}
+}
