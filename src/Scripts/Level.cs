@@ -22,7 +22,7 @@ public class Level {
         this.taxesSubdivs = taxesSubdivs;
     }
 
-    protected ProductInput[] productInputs {
+    protected Definitions.ProductInput[] productInputs {
         get {
             return GlobalController.instance.productInputs;
         }
