@@ -105,7 +105,7 @@ namespace UnityEngine
     public class Transform : Component
     {
         [NonSerialized] internal Transform parentTransform;
-        [NonSerialized] internal List<Transform> children = new List<Transform>();
+        [NonSerialized] public List<Transform> children = new List<Transform>();
         public Vector3 localPosition;
         public Vector3 localScale = new Vector3(1, 1, 1);
 
