@@ -104,6 +104,10 @@ public class GlobalController : MonoBehaviour {
                 return new Level2(controller);
             case 3:
                 return new Level3(controller);
+            case 4:
+                return new Level4(controller);
+            case 5:
+                return new Level5(controller);
             default:
                 return null;
         }

@@ -87,7 +87,7 @@ public static class Program
         Renderer renderer = go.GetComponent<Renderer>();
         if (renderer != null && renderer.enabled)
         {
-            Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position), s = go.transform.lossyScale;
+            Vector3 p = Camera.main.WorldToScreenPoint(go.transform.position), s = go.transform.localScale;
             screen.Append(new string(' ', depth * 2) + go.name + string.Format(CultureInfo.InvariantCulture, " ({0:0}, {1:0})", p.x, p.y));
             if (s.x != 1 || s.y != 1) screen.Append(string.Format(CultureInfo.InvariantCulture, " scale {0:0.##}x{1:0.##}", s.x, s.y));
             TextMesh text = go.GetComponent<TextMesh>();
