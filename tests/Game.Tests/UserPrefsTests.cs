@@ -1,6 +1,7 @@
 using UnityEngine;
 using Xunit;
 
+[Collection("in-process")]
 public class UserPrefsTests
 {
     [Fact]
