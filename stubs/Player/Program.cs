@@ -66,7 +66,7 @@ public static class Program
     }
 
     // Each active object with an enabled renderer, in hierarchy order, then the sounds playing.
-    public static string Show()
+    static string Show()
     {
         var screen = new StringBuilder(string.Format(CultureInfo.InvariantCulture, "--- screen at {0:0.00} s ---\n", Time.realtimeSinceStartup));
         foreach (GameObject go in Engine.objects)

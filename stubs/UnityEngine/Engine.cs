@@ -125,7 +125,7 @@ namespace UnityEngine
         {
             for (Type t = target.GetType(); t != typeof(MonoBehaviour); t = t.BaseType)
             {
-                MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes.Length == args.Length ? Type.EmptyTypes : new[] { typeof(Collider) }, null);
+                MethodInfo m = t.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args.Length == 0 ? Type.EmptyTypes : new[] { typeof(Collider) }, null);
                 if (m == null) continue;
                 try { m.Invoke(target, args); }
                 catch (TargetInvocationException e) { Console.Error.WriteLine(e.InnerException); }

@@ -1,10 +1,10 @@
 // Stand-in for Unity's colliders and raycasts: axis-aligned boxes, as this 2D game needs.
 namespace UnityEngine
 {
-    public class Collider : Component
+    public abstract class Collider : Component
     {
         public bool enabled = true;
-        public virtual Bounds bounds { get { return new Bounds { center = transform.position }; } }
+        public abstract Bounds bounds { get; }
     }
 
     public class BoxCollider : Collider
@@ -37,7 +37,7 @@ namespace UnityEngine
                 Bounds b = c.bounds;
                 Vector3 e = b.extents;
                 float distance = b.center.z - e.z - origin.z;
-                if (c is BoxCollider && System.Math.Abs(origin.x - b.center.x) <= e.x && System.Math.Abs(origin.y - b.center.y) <= e.y
+                if (System.Math.Abs(origin.x - b.center.x) <= e.x && System.Math.Abs(origin.y - b.center.y) <= e.y
                     && distance >= 0 && distance < nearest)
                 {
                     nearest = distance;
