@@ -156,8 +156,9 @@ public class LevelTests
         game.Tap("btnPause");
         string time = game.Line("TimeBar");
         Assert.Equal("Pause", game.Text("TxtPausa"));
-        game.Do("wait 1");
+        game.Do("wait 0.5");
         Assert.Equal(time, game.Line("TimeBar"));
+        Assert.DoesNotContain("frame 0", game.Line("SelectSiguiente"));
         game.Tap("btnSoundON");
         Assert.Single(Regex.Matches(game.screen, "ImgOFF"));
         game.Tap("btnMusicON");
