@@ -82,7 +82,6 @@ namespace UnityEngine
 
         public Transform transform { get { return gameObject.transform; } }
         public Collider collider { get { return gameObject.collider; } }
-        public string name { get { return gameObject.name; } }
         public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
         public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
     }
