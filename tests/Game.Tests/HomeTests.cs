@@ -53,7 +53,7 @@ public class HomeTests
         Assert.True(game.Shows("ImgSPA"));
 
         game.Tap("btnSoundON");
-        Assert.False(game.Shows("ImgON (134, 792)"));
+        Assert.Single(Regex.Matches(game.screen, "ImgOFF"));
         game.Tap("btnMusicON");
         Assert.DoesNotContain("MusicHome", game.screen);
         game.Tap("btnMusicON");
