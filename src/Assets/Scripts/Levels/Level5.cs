@@ -70,7 +70,7 @@ public class Level5 : Level {
 		game.UpdateStars();
 		
 		//Cargamos la Lista de FallingObjs
-		for ( int i = 0; i < 159; i++ ) 
+		for ( int i = 0; i < 160; i++ ) 
 		{
 			if( (i+1)%10 == 0 )
 			{
