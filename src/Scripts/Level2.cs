@@ -79,12 +79,12 @@ public class Level2 : Level {
 		fallingVel = 6f;
 
 		//Escondemos todas las marcas de dinero de la barra de progreso
-		((MeshRenderer)game.goalStars.transform.FindChild("GoalStarA").transform.FindChild("GSA_MoneyOff").gameObject.GetComponent("MeshRenderer")).enabled=true;
-		((MeshRenderer)game.goalStars.transform.FindChild("GoalStarA").transform.FindChild("GSA_MoneyOn").gameObject.GetComponent("MeshRenderer")).enabled=false;
-		((MeshRenderer)game.goalStars.transform.FindChild("GoalStarB").transform.FindChild("GSB_MoneyOff").gameObject.GetComponent("MeshRenderer")).enabled=true;
-		((MeshRenderer)game.goalStars.transform.FindChild("GoalStarB").transform.FindChild("GSB_MoneyOn").gameObject.GetComponent("MeshRenderer")).enabled=false;
-		((MeshRenderer)game.goalStars.transform.FindChild("GoalStarC").transform.FindChild("GSC_MoneyOff").gameObject.GetComponent("MeshRenderer")).enabled=true;
-		((MeshRenderer)game.goalStars.transform.FindChild("GoalStarC").transform.FindChild("GSC_MoneyOn").gameObject.GetComponent("MeshRenderer")).enabled=false;
+		game.goalStars.transform.FindChild("GoalStarA").transform.FindChild("GSA_MoneyOff").GetComponent<MeshRenderer>().enabled=true;
+		game.goalStars.transform.FindChild("GoalStarA").transform.FindChild("GSA_MoneyOn").GetComponent<MeshRenderer>().enabled=false;
+		game.goalStars.transform.FindChild("GoalStarB").transform.FindChild("GSB_MoneyOff").GetComponent<MeshRenderer>().enabled=true;
+		game.goalStars.transform.FindChild("GoalStarB").transform.FindChild("GSB_MoneyOn").GetComponent<MeshRenderer>().enabled=false;
+		game.goalStars.transform.FindChild("GoalStarC").transform.FindChild("GSC_MoneyOff").GetComponent<MeshRenderer>().enabled=true;
+		game.goalStars.transform.FindChild("GoalStarC").transform.FindChild("GSC_MoneyOn").GetComponent<MeshRenderer>().enabled=false;
 
 		//Seteamos las posiciones de las marcas de dinero en la barra de progreso
 		game.goalStars.transform.FindChild("GoalStarA").localPosition= new Vector3(game.level.moneyRanges[0]%4001/4-16,35,0);

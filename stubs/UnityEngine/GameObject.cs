@@ -52,13 +52,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in components)
-                if (c.GetType().Name == type && !c.destroyed) return c;
-            return null;
-        }
-
         public T GetComponentInChildren<T>() where T : Component
         {
             T c = GetComponent<T>();

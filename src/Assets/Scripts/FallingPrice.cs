@@ -17,8 +17,7 @@ public class FallingPrice : MonoBehaviour {
     void FixedUpdate () {
         if (direction == 0) { //going down
             transform.position += new Vector3(0f, -vel * 0.5f, 0);
-            Vector3 thisPos = transform.position;
-            if (thisPos.y <= tiempoVida) {
+            if (transform.position.y <= tiempoVida) {
                 sceneController.DisposeFallingObj(this.gameObject);
                 Destroy(this.gameObject);
             }

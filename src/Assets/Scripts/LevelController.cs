@@ -471,7 +471,7 @@ public class LevelController : MonoBehaviour
     {
 		_level = level;
 
-		SetBG ((int)level.n);
+		SetBG (level.n);
 
 		Time.timeScale = 1.0F;
 
@@ -677,13 +677,13 @@ public class LevelController : MonoBehaviour
 			switch (UserPrefs.instance.langType)
             {
 			case 0:
-				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioStartENG[(int) aclip];
+				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioStartENG[aclip];
 				break;
 			case 1:
-				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioStartSPA[(int) aclip];
+				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioStartSPA[aclip];
 				break;
 			default:
-				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioStartSPA[(int) aclip];
+				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioStartSPA[aclip];
 				break;
 			}
 			_voiceMalabario.GetComponent<AudioSource> ().Play ();
@@ -719,13 +719,13 @@ public class LevelController : MonoBehaviour
 			switch (UserPrefs.instance.langType)
             {
 			case 0:
-				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioWrongENG[(int) aclip];
+				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioWrongENG[aclip];
 				break;
 			case 1:
-				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioWrongSPA[(int) aclip];
+				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioWrongSPA[aclip];
 				break;
 			default:
-				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioWrongSPA[(int) aclip];
+				_voiceMalabario.GetComponent<AudioSource> ().clip = ClipsMalabarioWrongSPA[aclip];
 				break;
 			}
 			_voiceMalabario.GetComponent<AudioSource> ().Play ();
@@ -970,7 +970,7 @@ public class LevelController : MonoBehaviour
 			_hwl = Instantiate (heroWins) as GameObject;
 			_hwl.transform.parent = guiEnd.transform;
 			_hwl.transform.localPosition = new Vector3(0F, -400F, -0.25F);
-			_hwl.transform.localScale = new Vector3 (1.75F, 1.75F, 1);;
+			_hwl.transform.localScale = new Vector3 (1.75F, 1.75F, 1);
 			_hwl.transform.GetComponent<Sprite>().PlayRealTime(0, 69);
 			PlaySoundExito ();
 		}
@@ -981,7 +981,7 @@ public class LevelController : MonoBehaviour
 			_hwl = Instantiate (heroLose) as GameObject;
 			_hwl.transform.parent = guiEnd.transform;
 			_hwl.transform.localPosition = new Vector3(0F, -400F, -0.25F);
-			_hwl.transform.localScale = new Vector3 (1.75F, 1.75F, 1);;
+			_hwl.transform.localScale = new Vector3 (1.75F, 1.75F, 1);
 			_hwl.transform.GetComponent<Sprite>().PlayRealTime(0, 39);
 			PlaySoundFracaso ();
 		}
@@ -1077,8 +1077,7 @@ public class LevelController : MonoBehaviour
 		int products = (GetShoesCount() + GetClothesCount() + GetFurnitureCount()) * 100;
 		int sold = soldThisMonth * 100;		
 		
-		int toTax = matprimas + products + sold;
-		return toTax;
+		return matprimas + products + sold;
 	}
 
 	GameObject _CreateTaxesBar()

@@ -11,7 +11,7 @@ public class GuiCredits : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		sceneController = GameObject.Find("SceneController").GetComponent<HomeController>() as HomeController;
+		sceneController = GameObject.Find("SceneController").GetComponent<HomeController>();
 		Show();
 		refreshGuiLabels();	
 	}

@@ -12,7 +12,7 @@ public class GuiInstructions : MonoBehaviour {
 	// Use this for initialization
 	void Start () 
 	{
-		sceneController = GameObject.Find("SceneController").GetComponent<HomeController>() as HomeController;
+		sceneController = GameObject.Find("SceneController").GetComponent<HomeController>();
 		Show();
 		refreshGuiLabels();
 	}

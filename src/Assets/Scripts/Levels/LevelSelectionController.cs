@@ -72,7 +72,7 @@ public class LevelSelectionController : MonoBehaviour {
         int col = 0;
         float sx = GlobalController.instance.width / (maxColumns + 1);
        
-        int rows = Mathf.CeilToInt(((float)numberOfLevels) / ((float)maxColumns));
+        int rows = Mathf.CeilToInt((float)numberOfLevels / maxColumns);
         float sy = GlobalController.instance.height / (rows + 1);
 
 
@@ -105,9 +105,7 @@ public class LevelSelectionController : MonoBehaviour {
         if (Input.GetMouseButtonDown(0))
         {
             
-            Vector3 mousePosition = Input.mousePosition;
-            
-            Ray myRay = Camera.main.ScreenPointToRay(mousePosition);
+            Ray myRay = Camera.main.ScreenPointToRay(Input.mousePosition);
 
             
             RaycastHit hit;
