@@ -8,8 +8,8 @@ public class FallingHint : MonoBehaviour {
     }
     void FixedUpdate () {
         transform.position += new Vector3(0f, -vel, 0);
-        float yMinPremises = (sceneController.playableRect.yMin * GlobalController.instance.height - GetComponent<BoxCollider>().bounds.extents.y) * -0.25f;
-        if ( transform.position.y <= yMinPremises ) {
+        float yDown = (sceneController.playableRect.yMin * GlobalController.instance.height - GetComponent<BoxCollider>().bounds.extents.y) * -0.25f;
+        if ( transform.position.y <= yDown ) {
             sceneController.DisposeFallingObj(this.gameObject);
             Destroy(this.gameObject);
         }

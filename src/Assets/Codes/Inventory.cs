@@ -133,7 +133,7 @@ public class Inventory : MonoBehaviour
 			}
 			
 			GameObject icon = Instantiate(sceneController.objIconPrefab) as GameObject;
-			icon.transform.FindChild("FallingObjSprite").GetComponent<Sprite>().Play(product.frames + 9, 0);
+			icon.transform.FindChild("FallingObjSprite").GetComponent<Sprite>().Play(product.frameSell + 9, 0);
 			icon.GetComponent<FallingObjectIcon>().iobj = product;
 			
 			AddIcon(icon);
@@ -197,7 +197,7 @@ public class Inventory : MonoBehaviour
 		return index;
 	}
 	
-	private void MakeRoomInThis(int position)
+	private void MakeRoomAt(int position)
 	{
 		
 		for(int i = icons.Count; i > position; i--)
@@ -239,7 +239,7 @@ public class Inventory : MonoBehaviour
 		//Si no va al final, se hace lugar
 		if(index < icons.Count)
 		{
-			MakeRoomInThis(index);
+			MakeRoomAt(index);
 			icons.Insert(index, go);
 		}
 		else

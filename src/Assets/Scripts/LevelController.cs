@@ -87,7 +87,7 @@ public class LevelController : MonoBehaviour
 	public GameObject guiHelp;
 	public GameObject guiPresentation;	
 	private GameObject _taxesBar;
-	GameObject _hwl;
+	GameObject _heroWinLose;
 
 	public GameObject tutInvPrefab;
 	public GameObject SecondTutInvPrefab;
@@ -501,8 +501,8 @@ public class LevelController : MonoBehaviour
 		nextTaxesSubdivTimeLeft = level.GetTaxesSubdivTimeLeft(0);
 		end = false;
 
-		if (_hwl != null)
-			Destroy (_hwl);
+		if (_heroWinLose != null)
+			Destroy (_heroWinLose);
 
 		guiEnd.SetActive(false);
 		UnPause();
@@ -967,22 +967,22 @@ public class LevelController : MonoBehaviour
         {
 			guiEnd.transform.FindChild("BGLose").GetComponent<MeshRenderer>().enabled = false;
 			guiEnd.transform.FindChild("BGWin").GetComponent<MeshRenderer>().enabled = true;
-			_hwl = Instantiate (heroWins) as GameObject;
-			_hwl.transform.parent = guiEnd.transform;
-			_hwl.transform.localPosition = new Vector3(0F, -400F, -0.25F);
-			_hwl.transform.localScale = new Vector3 (1.75F, 1.75F, 1);
-			_hwl.transform.GetComponent<Sprite>().PlayRealTime(0, 69);
+			_heroWinLose = Instantiate (heroWins) as GameObject;
+			_heroWinLose.transform.parent = guiEnd.transform;
+			_heroWinLose.transform.localPosition = new Vector3(0F, -400F, -0.25F);
+			_heroWinLose.transform.localScale = new Vector3 (1.75F, 1.75F, 1);
+			_heroWinLose.transform.GetComponent<Sprite>().PlayRealTime(0, 69);
 			PlaySoundExito ();
 		}
         else
         {
 			guiEnd.transform.FindChild("BGWin").GetComponent<MeshRenderer>().enabled = false;
 			guiEnd.transform.FindChild("BGLose").GetComponent<MeshRenderer>().enabled = true;
-			_hwl = Instantiate (heroLose) as GameObject;
-			_hwl.transform.parent = guiEnd.transform;
-			_hwl.transform.localPosition = new Vector3(0F, -400F, -0.25F);
-			_hwl.transform.localScale = new Vector3 (1.75F, 1.75F, 1);
-			_hwl.transform.GetComponent<Sprite>().PlayRealTime(0, 39);
+			_heroWinLose = Instantiate (heroLose) as GameObject;
+			_heroWinLose.transform.parent = guiEnd.transform;
+			_heroWinLose.transform.localPosition = new Vector3(0F, -400F, -0.25F);
+			_heroWinLose.transform.localScale = new Vector3 (1.75F, 1.75F, 1);
+			_heroWinLose.transform.GetComponent<Sprite>().PlayRealTime(0, 39);
 			PlaySoundFracaso ();
 		}
 
@@ -1011,14 +1011,14 @@ public class LevelController : MonoBehaviour
 		}
         else
         {
-			int toRest = amountToTax ();
-			if (money < toRest)
+			int toTax = amountToTax ();
+			if (money < toTax)
             {	
                 Invoke("FinishGame", 1.0F);
             }
             else
             {
-				money -= toRest;
+				money -= toTax;
 			}
 		}
 		PlaySoundPagarImpuestos ();
@@ -1099,16 +1099,16 @@ public class LevelController : MonoBehaviour
 	GameObject _CreateMakeProduct(Definitions.Product product)
     {
 		GameObject obj = Instantiate(objPrefab) as GameObject;
-		MakeProduct prodInputComp = obj.AddComponent<MakeProduct>();
-		prodInputComp.product = product;
+		MakeProduct makeProductComp = obj.AddComponent<MakeProduct>();
+		makeProductComp.product = product;
 		return obj;
 	}
 
 	GameObject _CreateSellProduct(Definitions.Product product)
     {
 		GameObject obj = Instantiate(objPrefab) as GameObject;
-		SellProduct prodInputComp = obj.AddComponent<SellProduct>();
-		prodInputComp.product = product;
+		SellProduct sellProductComp = obj.AddComponent<SellProduct>();
+		sellProductComp.product = product;
 		return obj;
 	}
 
@@ -1194,13 +1194,13 @@ public class LevelController : MonoBehaviour
     {
 		//Objeto Make
 		GameObject obj = Instantiate(objPrefab) as GameObject;
-		MakeProduct prodInputComp = obj.AddComponent<MakeProduct>();
-		prodInputComp.product = product;
+		MakeProduct makeProductComp = obj.AddComponent<MakeProduct>();
+		makeProductComp.product = product;
 		//Hints para los lados 1-Proveedores, 2-Manufactura, 3-Venta				
 		GameObject hint = Instantiate(objFallingHint) as GameObject;
 		hint.transform.FindChild("txtAccion").GetComponent<TextMesh>().text = mtxtBuild.GetText();
 		hint.transform.FindChild("txtPrice").GetComponent<TextMesh>().text = ""+product.manufacturingCost;
-        switch (prodInputComp.product.frameb)
+        switch (makeProductComp.product.frameBuild)
         {
 		case 4:
 			hint.transform.FindChild("txtProduct").GetComponent<TextMesh>().text = mtxtClothes.GetText();
@@ -1220,13 +1220,13 @@ public class LevelController : MonoBehaviour
     {
 		//Objeto sell
 		GameObject obj = Instantiate(objPrefab) as GameObject;
-		SellProduct prodInputComp = obj.AddComponent<SellProduct>();
-		prodInputComp.product = product;
+		SellProduct sellProductComp = obj.AddComponent<SellProduct>();
+		sellProductComp.product = product;
 		//Hints para los lados 1-Proveedores, 2-Manufactura, 3-Venta
 		GameObject hint = Instantiate(objFallingHint) as GameObject;
 		hint.transform.FindChild("txtAccion").GetComponent<TextMesh>().text = mtxtSell.GetText();
 		hint.transform.FindChild("txtPrice").GetComponent<TextMesh>().text = ""+product.sellingPrice;
-        switch (product.frames)
+        switch (product.frameSell)
         {
 		case 7:
 			hint.transform.FindChild("txtProduct").GetComponent<TextMesh>().text = mtxtClothes.GetText();

@@ -14,7 +14,7 @@ public class MakeProduct : MonoBehaviour {
         {
             _product = value;
             Sprite sprite = transform.FindChild("FallingObjSprite").GetComponent<Sprite>();
-            sprite.Play(_product.frameb);
+            sprite.Play(_product.frameBuild);
         }
     }
 }

@@ -75,12 +75,12 @@ public class NextObjInventory : MonoBehaviour {
             return false;
         }
         
-        GameObject fOjGO = Instantiate(sceneController.objIconPrefab) as GameObject;
-        fOjGO.transform.FindChild("FallingObjSprite").GetComponent<Sprite>().Play(product.frames);
+        GameObject icon = Instantiate(sceneController.objIconPrefab) as GameObject;
+        icon.transform.FindChild("FallingObjSprite").GetComponent<Sprite>().Play(product.frameSell);
 
-        fOjGO.GetComponent<FallingObjectIcon>().iobj = product;
+        icon.GetComponent<FallingObjectIcon>().iobj = product;
 
-        AddIcon(fOjGO);
+        AddIcon(icon);
 
         return true;
     }

@@ -14,7 +14,7 @@ public class SellProduct : MonoBehaviour {
         {
             _product = value;
             Sprite sprite = transform.FindChild("FallingObjSprite").GetComponent<Sprite>();
-            sprite.Play(_product.frames);
+            sprite.Play(_product.frameSell);
         }
     }
 }

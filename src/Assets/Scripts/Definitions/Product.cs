@@ -7,16 +7,16 @@ namespace Definitions {
 		
 		public int sellingPrice;
 		public int manufacturingCost;
-		public int frameb; //Product Picture Frame This is an index in the texture
-		public int frames;
+		public int frameBuild; //Product Picture Frame This is an index in the texture
+		public int frameSell;
 		public ProductInput[] inputs;
 		
-		public Product(int sellingPrice, int manufacturingCost, int frameb, int frames, ProductInput[] inputs)
+		public Product(int sellingPrice, int manufacturingCost, int frameBuild, int frameSell, ProductInput[] inputs)
 		{
 			this.sellingPrice = sellingPrice;
 			this.manufacturingCost = manufacturingCost;
-			this.frameb = frameb;
-			this.frames = frames;
+			this.frameBuild = frameBuild;
+			this.frameSell = frameSell;
 			this.inputs = inputs;
 		}
 	}
