@@ -70,6 +70,19 @@ public class RuleTests
     }
 
     [Fact]
+    public void AStunJustAfterACatchStillShowsWhenTheCatchEnds()
+    {
+        Hero hero = Level(1).hero;
+        Time.timeScale = 1;
+        hero.startCatch();
+        hero.stun();
+        for (int i = 0; i < 30; i++) Engine.Frame();
+        Assert.True(hero.stunned);
+        Assert.True(hero.transform.FindChild("Sprite").GetComponent<MeshRenderer>().enabled);
+        Assert.False(hero.transform.FindChild("SpriteIdle").GetComponent<MeshRenderer>().enabled);
+    }
+
+    [Fact]
     public void StarsFollowTheMoneyRangesAndMonthsDivideTheTime()
     {
         Level level = new Level1(null);

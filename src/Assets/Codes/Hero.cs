@@ -296,9 +296,9 @@ public class Hero : MonoBehaviour
 
 	public void endCatch()
 	{
-		sprite.GetComponentInChildren<MeshRenderer>().enabled = false; 
+		sprite.GetComponentInChildren<MeshRenderer>().enabled = stunned; 
 		spriteAtrapa.GetComponentInChildren<MeshRenderer>().enabled = false;
-		spriteIdle.GetComponentInChildren<MeshRenderer>().enabled = true; 
+		spriteIdle.GetComponentInChildren<MeshRenderer>().enabled = !stunned; 
 	}
 
 	public void stun()
