@@ -136,6 +136,7 @@ public class LevelTests
         game.Do("wait 130");
         Assert.True(game.Shows("BGLose"));
         Assert.Equal("Level failed", game.Text("TxtEndOfGame"));
+        Assert.EndsWith("scale 0x20", game.Line("TimeBar"));
         Assert.Equal(3, Regex.Matches(game.screen, "StarOff").Count);
         Assert.False(game.Shows("btnNext"));
         game.Tap("btnRetry");

@@ -134,7 +134,7 @@ public class LevelController : MonoBehaviour
         set
         {
 			_timeLeft = Mathf.Clamp(value, 0, timeMax);
-            timeBar.transform.localScale = new Vector3((GlobalController.instance.width * value * 0.63F / timeMax), timeBar.transform.localScale.y, 1);
+            timeBar.transform.localScale = new Vector3((GlobalController.instance.width * _timeLeft * 0.63F / timeMax), timeBar.transform.localScale.y, 1);
         }
 	}
 
