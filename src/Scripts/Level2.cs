@@ -118,9 +118,9 @@ public class Level2 : Level {
 		for (int i=0; i<80; i++){
 
 			if((i+1)%11==0){								//Cada 11 objetos se creará un objeto SellProduct
-				cMA=getItemCount("mp",0,i,10);
-				cMB=getItemCount("mp",1,i,10);
-				cMC=getItemCount("mp",2,i,10);
+				cMA=getItemCount("mp",0,FallingObjsList.Count,10);
+				cMB=getItemCount("mp",1,FallingObjsList.Count,10);
+				cMC=getItemCount("mp",2,FallingObjsList.Count,10);
 
 				if(cMA==0 && cMB==0 && cMC>0)				//Si en la lista MakeProduct solo se creó el tercer producto,
 					addItemTo(FallingObjsList,"sp",2);	//se crea un Obj sell de ese producto
@@ -143,10 +143,10 @@ public class Level2 : Level {
 
 			else{
 				if(i>8){									//crea todo esto siempre y cuando la variable i sea mayor a 8
-				cA=getItemCount("pi",3,i,8);				//Cuenta la cantidad de Colossal en la lista ProductInput filtrado cad 8 espacios
-				cB=getItemCount("pi",2,i,8);				//Cuenta la cantidad de Sour en la lista filtrado por 8 espacios
-				cC=getItemCount("pi",1,i,8);				//Cuenta la cantidad de Sweet en la lista filtrado por 8 espacios
-				cD=getItemCount("pi",0,i,8);				//Cuenta la cantidad del ProductInput 0 en la lista filtrado por 8 espacios
+				cA=getItemCount("pi",3,FallingObjsList.Count,8);				//Cuenta la cantidad de Colossal en la lista ProductInput filtrado cad 8 espacios
+				cB=getItemCount("pi",2,FallingObjsList.Count,8);				//Cuenta la cantidad de Sour en la lista filtrado por 8 espacios
+				cC=getItemCount("pi",1,FallingObjsList.Count,8);				//Cuenta la cantidad de Sweet en la lista filtrado por 8 espacios
+				cD=getItemCount("pi",0,FallingObjsList.Count,8);				//Cuenta la cantidad del ProductInput 0 en la lista filtrado por 8 espacios
 				RNG=Random.Range(0,6);						//Crea un número aleatorio del 0 al 5 que servirá para elegir que objeto se creara
 
 					switch(RNG){							//Si el número es 3 se crea un objeto SellProduct y si es 4 un MakeProduct de forma aleatoria

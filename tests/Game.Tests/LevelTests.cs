@@ -241,7 +241,7 @@ public class LevelTests
     public void LevelFiveShowsTheNextThreeSellSignsAsTheyFall()
     {
         using Session game = Play("Level 5");
-        Assert.Equal(new[] { 9, 7, 8 }, Icons(game, false));
+        Assert.Equal(new[] { 9, 9, 7 }, Icons(game, false));
         game.Do("wait 11");
         Assert.Contains(game.Falling(), f => f.frame == 9);
         Assert.Equal(new[] { 7, 8, 7 }, Icons(game, false));

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -80,6 +82,25 @@ public class RuleTests
         Assert.True(hero.stunned);
         Assert.True(hero.transform.FindChild("Sprite").GetComponent<MeshRenderer>().enabled);
         Assert.False(hero.transform.FindChild("SpriteIdle").GetComponent<MeshRenderer>().enabled);
+    }
+
+    [Fact]
+    public void LevelThreeDropsTwoObjectsATickButForAnEmptyTickEachMonth()
+    {
+        LevelController game = Level(3);
+        game.money = 1000000;
+        Time.timeScale = 1;
+        var seen = new HashSet<GameObject>(Engine.objects);
+        var drops = new List<int>();
+        for (int i = 0; i < 7750; i++)
+        {
+            Engine.Frame();
+            int n = Engine.objects.Count(o => !seen.Contains(o) && (o.GetComponent<ProductInput>() || o.GetComponent<MakeProduct>() || o.GetComponent<SellProduct>()));
+            if (n > 0) drops.Add(n);
+            seen.UnionWith(Engine.objects);
+        }
+        Assert.Equal(73, drops.Count);
+        Assert.All(drops, n => Assert.Equal(2, n));
     }
 
     [Fact]

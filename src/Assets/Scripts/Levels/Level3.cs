@@ -80,7 +80,7 @@ public class Level3 : Level {
 			{
 				addItemTo(FallingObjsList,"mp",Random.Range( 0, 3 ));
 			} else {
-				RNG = Random.Range( 0, 9);
+				RNG = Random.Range( 0, 10);
 				switch (RNG ) 
 				{
 				case 5:
@@ -126,7 +126,7 @@ public class Level3 : Level {
 				}
 			}
 			counterList++;
-			if ( counterList != 39 && counterList != 79 && counterList != 119 && counterList != 149 )
+			if ( counterList != 39 && counterList != 79 && counterList != 119 && counterList != 159 )
 			{
 				//Instanciar de nuevo un objeto
 				if ( currentLane == game.numberOfLanes-1 ) {

@@ -76,7 +76,7 @@ public class Level4 : Level {
 			{
 				addItemTo(FallingObjsList,"sp",Random.Range( 0, 3));
 			} else {
-				RNG = Random.Range( 0, 10);
+				RNG = Random.Range( 0, 11);
 				switch (RNG ) 
 				{
 				case 4:
